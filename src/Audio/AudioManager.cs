@@ -50,7 +50,7 @@ namespace Audio
             mAudioListener = mTarget.AddComponent<AudioListener>();
         }
 
-        public int PlaySound(string resPath, bool loop)
+        public int PlaySound(string resPath, bool loop = false)
         {
             return PlaySound(resPath, loop, mDefault);
         }

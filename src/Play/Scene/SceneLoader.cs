@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Common;
 using Common.Command;
-using Common.Log;
 using Common.Manager;
 
 namespace Play.Scene

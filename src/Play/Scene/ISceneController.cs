@@ -1,0 +1,10 @@
+namespace Play.Scene
+{
+	public interface ISceneController
+	{
+		void OnJoinScene();
+		void Update(float time);
+		void OnLeaveScene();
+		void Dispose();
+	}
+}

@@ -1,0 +1,8 @@
+namespace Play.Scene.Impl.Battle{
+	public enum PlayerState{
+		Left,
+		Right,
+		MoveToLeft,
+		MoveToRight
+	}
+}

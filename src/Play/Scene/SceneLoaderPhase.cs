@@ -1,0 +1,7 @@
+namespace Play.Scene
+{
+	public enum SceneLoaderPhase
+	{
+		SceneInited
+	}
+}
