@@ -435,7 +435,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random mRandom = new System.Random();
+        private static System.Random mRandom = new System.Random(0);
 
         public static float value { get { return (float)mRandom.NextDouble(); } }
 
