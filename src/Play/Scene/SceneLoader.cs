@@ -69,7 +69,7 @@ namespace Play.Scene
 			mCommand.Execute(content);
 		}
 		/// <summary>
-		/// Only success clears the loading flag and fires SceneInited.
+		/// Only success fires SceneInited.
 		/// </summary>
 		private void OnCommandSuccess(Command<LoadSceneContent> command, LoadSceneContent content)
 		{
@@ -78,12 +78,13 @@ namespace Play.Scene
 			Invoke(SceneLoaderPhase.SceneInited);
 		}
 		/// <summary>
-		/// Failure and cancel drop the command but leave IsLoadingScene true, so later LoadScene
-		/// calls are refused.
+		/// Failure and cancel drop the command and clear the loading flag, so the next LoadScene
+		/// can run.
 		/// </summary>
 		private void OnCommandFail(Command<LoadSceneContent> command, LoadSceneContent content)
 		{
 			DisposeCommand();
+			mIsLoadingScene = false;
 		}
 		private void DisposeCommand()
 		{

@@ -48,6 +48,7 @@ namespace Play.Scene.Impl.Battle {
 		private void OnLoseContinue() {
 			ClearBattleLosePanel ();
 			
+			model.AdReviveCount++;
 			TalkingDataGA.OnEvent ("AdVedioRevive");
 			
 			//	广告复活

@@ -313,11 +313,13 @@ namespace Play.Scene.Impl.Battle {
 		private void DisposeLine() {
 			if (mLeft != null) {
 				mLeft.Dispose ();
+				mLeft = null;
 				battleScene.LeftLine = null;
 			}
 			
 			if (mRight != null) {
 				mRight.Dispose ();
+				mRight = null;
 				battleScene.RightLine = null;
 			}
 			

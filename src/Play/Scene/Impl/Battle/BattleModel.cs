@@ -33,8 +33,7 @@ namespace Play.Scene.Impl.Battle {
 		public void Reset() {
 			mAdReviveCount = 0;
 			mScore = 0;
-			// Every run starts blue. The revive count is cleared here and is only compared against
-			// 3 in this file.
+			// Every run starts blue, with no revive used.
 			mPlayerColor = BattleColor.blue;
 		}
 		
