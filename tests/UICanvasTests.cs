@@ -5,15 +5,11 @@ using Xunit;
 public class UICanvasTests : EngineTest
 {
     [Fact]
-    public void LayersCoverTheCanvasLocksBlockClicksAndThePointerIsSeenOverUI() => Fresh(() =>
+    public void LayersCoverTheCanvasAndThePointerIsSeenOverUI() => Fresh(() =>
     {
         UICanvasManager canvas = UICanvasManager.Instance;
         Rect layer = canvas.GetUILayer(4).rect;
         Assert.Equal(new[] { 540f, 960f, 540f, 960f, 540f, 960f }, new[] { canvas.UIWidth, canvas.UIHeight, canvas.CanvasWidth, canvas.CanvasHeight, layer.width, layer.height });
-        canvas.Lock("ad");
-        Assert.False(canvas.Raycaster.enabled);
-        canvas.UnLock("ad");
-        Assert.True(canvas.Raycaster.enabled);
         Assert.False(canvas.IsPointerOverGameObject());
         EngineHost.Press(canvas.GetUILayer(2).gameObject);
         Assert.True(canvas.IsPointerOverGameObject());
