@@ -38,6 +38,14 @@ public class AudioTests : EngineTest
         EngineHost.Step(STEP);
         Assert.Empty(GameObject.Find("Audio").GetComponents<AudioListener>());
         Assert.Single(target.GetComponents<AudioListener>());
+        int completed = 0;
+        AudioPlayer player = new AudioPlayer(0, "audio/a", true, target);
+        player.AddCompletedListener(p => completed++);
+        player.Start();
+        player.Dispose();
+        GameObject.Destroy(target);
+        EngineHost.Step(STEP);
+        Assert.Equal(0, completed);
     });
 
     [Fact]

@@ -20,7 +20,8 @@ namespace Audio
             mGameObject = gameObject;
             // If the host object is destroyed, listeners are told the player completed so the
             // owner can release it.
-            MonoBehaviourTrigger.Get(mGameObject).AddListener(MonoBehaviorEnum.OnDestroy, OnGameObjectDestroy);
+            mTrigger = MonoBehaviourTrigger.Get(mGameObject);
+            mTrigger.AddListener(MonoBehaviorEnum.OnDestroy, OnGameObjectDestroy);
 
         }
 
@@ -96,11 +97,13 @@ namespace Audio
         #endregion Event
 
         /// <summary>
-        /// Releases the pooled clip, removes the source and stops any pending completion timer, so
-        /// a disposed player never reports completion.
+        /// Releases the pooled clip, removes the source, stops any pending completion timer and
+        /// stops listening for the host's destruction, so a disposed player never reports completion.
         /// </summary>
         public void Dispose()
         {
+            mTrigger.RemoveListener(MonoBehaviorEnum.OnDestroy, OnGameObjectDestroy);
+
             if (mAudioResource != null)
             {
                 AudioResourcePool.Release(mAudioResource);
@@ -125,6 +128,7 @@ namespace Audio
         private string mResPath;
         private bool mLoop;
         private GameObject mGameObject;
+        private MonoBehaviourTrigger mTrigger;
 
         private AudioResource mAudioResource;
         private AudioSource mAudioSource;

@@ -33,6 +33,13 @@ namespace Common.Behaviours
             mListeners[type] = current + listener;
         }
 
+        public void RemoveListener(MonoBehaviorEnum type, Action listener)
+        {
+            Action current;
+            mListeners.TryGetValue(type, out current);
+            mListeners[type] = current - listener;
+        }
+
         private void OnDestroy()
         {
             Action listeners;

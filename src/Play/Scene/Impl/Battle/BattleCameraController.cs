@@ -47,6 +47,11 @@ namespace Play.Scene.Impl.Battle {
 		float mVerticalSpeed;
 		
 		/// <summary>
+		/// Shake offset now added to the camera
+		/// </summary>
+		Vector3 mShakeOffset;
+		
+		/// <summary>
 		/// 序列动画
 		/// </summary>
 		Sequence mSequence;
@@ -134,6 +139,7 @@ namespace Play.Scene.Impl.Battle {
 			// Position is rewritten every frame before the shake is added, so shake offsets never
 			// accumulate across frames.
 			Camera.main.transform.position = playerPosition + CAMERA_OFFSET;
+			mShakeOffset = Vector3.zero;
 		}
 		
 		/// <summary>
@@ -145,7 +151,10 @@ namespace Play.Scene.Impl.Battle {
 				Transform transform = Camera.main.transform;
 				// The offset is applied after UpdateCamera; if the order were reversed the follow
 				// would erase the shake.
-				transform.position = transform.position + new Vector3 (Random.Range (-mHorizontal, mHorizontal), Random.Range (-mVertical, mVertical));
+				// The last offset is taken off first, so offsets never add up while nothing follows.
+				Vector3 offset = new Vector3 (Random.Range (-mHorizontal, mHorizontal), Random.Range (-mVertical, mVertical));
+				transform.position = transform.position - mShakeOffset + offset;
+				mShakeOffset = offset;
 				
 				mHorizontal -= mHorizontalSpeed * time;
 				mHorizontal = System.Math.Max (0, mHorizontal);
@@ -155,6 +164,8 @@ namespace Play.Scene.Impl.Battle {
 				if (mHorizontal <= 0 && mVertical <= 0) {
 					//	摇摄损耗完毕
 					mEnableShake = false;
+					transform.position = transform.position - mShakeOffset;
+					mShakeOffset = Vector3.zero;
 				}
 			}
 		}
