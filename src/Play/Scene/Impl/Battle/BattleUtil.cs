@@ -6,8 +6,8 @@ using UnityEngine;
 namespace Play.Scene.Impl.Battle{
 	public class BattleUtil{
 		//颜色不同的线段都可以从白色的线段路过
-		private static BattleColor[] p_1 = new BattleColor[2]{BattleColor.blue,BattleColor.white};
-		private static BattleColor[] p_2 = new BattleColor[2]{BattleColor.red,BattleColor.white};
+		private static BattleColor[] BLUE_PASSABLE_COLORS = new BattleColor[2]{BattleColor.blue,BattleColor.white};
+		private static BattleColor[] RED_PASSABLE_COLORS = new BattleColor[2]{BattleColor.red,BattleColor.white};
 		public BattleUtil(){}
 		/// <summary>
 		/// Only blue and red have an obstacle colour, each the other; any other colour throws.
@@ -22,9 +22,9 @@ namespace Play.Scene.Impl.Battle{
 		}
 		public static BattleColor[] GetPassableColors(BattleColor color){
 			if(color == BattleColor.blue){
-				return p_1;
+				return BLUE_PASSABLE_COLORS;
 			}else if(color == BattleColor.red){
-				return p_2;
+				return RED_PASSABLE_COLORS;
 			}
 			throw new Exception("不支持的LineType");
 		}
