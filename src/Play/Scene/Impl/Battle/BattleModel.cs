@@ -48,7 +48,7 @@ namespace Play.Scene.Impl.Battle {
 				mPlayerColor = value;
 				// Setters dispatch only on a real change, so listeners never see duplicate
 				// updates.
-				Dispatch ("player_color_update");
+				Dispatch (BattleModelEvent.PLAYER_COLOR_UPDATE);
 			}
 		}
 		
@@ -70,7 +70,7 @@ namespace Play.Scene.Impl.Battle {
 					return;
 				}
 				mScore = value;
-				Dispatch ("score_update");
+				Dispatch (BattleModelEvent.SCORE_UPDATE);
 			}
 		}
 		

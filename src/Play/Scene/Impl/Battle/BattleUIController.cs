@@ -25,7 +25,7 @@ namespace Play.Scene.Impl.Battle {
 		public override void OnJoinScene () {
 			base.OnJoinScene ();
 			
-			model.AddEventListener ("score_update", OnScoreUpdate);
+			model.AddEventListener (BattleModelEvent.SCORE_UPDATE, OnScoreUpdate);
 			TouchManager.Instance.AddEventListener (TouchEvent.TouchStart, OnTouchStart);
 						
 			mPanel = new BattlePanel ();
@@ -67,7 +67,7 @@ namespace Play.Scene.Impl.Battle {
 		}
 		
 		public override void OnLeaveScene () {
-			model.RemoveEventListener ("score_update", OnScoreUpdate);
+			model.RemoveEventListener (BattleModelEvent.SCORE_UPDATE, OnScoreUpdate);
 			TouchManager.Instance.RemoveEventListener (TouchEvent.TouchStart, OnTouchStart);
 			
 			UIManager.Instance.RemoveUI (mPanel, true);
