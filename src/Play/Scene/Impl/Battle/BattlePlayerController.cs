@@ -154,7 +154,7 @@ namespace Play.Scene.Impl.Battle {
 				BattleLine left = battleScene.LeftLine;
 				left.Move (len);
 				Vector2 position = left.TargetPosition;
-				Vector2 current = (Vector2)mPlayer.ResTransform.position;
+				Vector2 current = mPlayer.ResTransform.position;
 				
 				current.x -= HORIZONTAL_MOVE_SPEED * time;
 				// While moving sideways the player climbs at the same rate as the lane, so
@@ -175,7 +175,7 @@ namespace Play.Scene.Impl.Battle {
 				BattleLine right = battleScene.RightLine;
 				right.Move (len);
 				Vector2 position = right.TargetPosition;
-				Vector2 current = (Vector2)mPlayer.ResTransform.position;
+				Vector2 current = mPlayer.ResTransform.position;
 				
 				current.x += HORIZONTAL_MOVE_SPEED * time;
 				current.y += len;

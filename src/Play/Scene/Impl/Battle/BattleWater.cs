@@ -11,9 +11,9 @@ namespace Play.Scene.Impl.Battle{
 		public BattleWater(BattleColor color){
 			Color = color;
 			if(Color == BattleColor.blueWater){
-				ResGameObject = GameObject.Instantiate(Resources.Load<GameObject>("battle/waterblue")) as GameObject;
+				ResGameObject = GameObject.Instantiate(Resources.Load<GameObject>("battle/waterblue"));
 			}else{
-				ResGameObject = GameObject.Instantiate(Resources.Load<GameObject>("battle/waterred")) as GameObject;
+				ResGameObject = GameObject.Instantiate(Resources.Load<GameObject>("battle/waterred"));
 			}
 			ResTransform = ResGameObject.transform;
 			Vertical = 0;

@@ -23,7 +23,7 @@ namespace Play.Scene.Impl.Battle{
 		/// </summary>
 		public ScenePlayer(){
 			//生成GameObject
-			ResGameObject = GameObject.Instantiate(Resources.Load<GameObject>("battle/player")) as GameObject;
+			ResGameObject = GameObject.Instantiate(Resources.Load<GameObject>("battle/player"));
 			ResTransform = ResGameObject.transform;
 			Speed = DEFAULT_SPEED;
 			mRenderer = ResTransform.Find("Circle").GetComponent<SpriteRenderer>();
