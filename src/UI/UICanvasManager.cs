@@ -79,14 +79,12 @@ namespace UI
 		public float UIWidth{
 			get{
 				// UI size is read from layer 2, which fills the canvas.
-				RectTransform rect = GetUILayer(2);
-				return rect.rect.width;
+				return GetUILayer(2).rect.width;
 			}
 		}
 		public float UIHeight{
 			get{ 
-				RectTransform rect = GetUILayer(2);
-				return rect.rect.height;
+				return GetUILayer(2).rect.height;
 			}
 		}
 		public float CanvasWidth{

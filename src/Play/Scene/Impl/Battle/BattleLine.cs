@@ -37,8 +37,7 @@ namespace Play.Scene.Impl.Battle{
 			UpdatePoint();
 		}
 		private void UpdatePoint(){
-			float x = UnityEngine.Random.Range(mLeft,mRight);
-			mStartPoint.x = x;
+			mStartPoint.x = UnityEngine.Random.Range(mLeft,mRight);
 			mStartPoint.y = mFromVertical;
 			mForward = Vector2.up;
 		}
@@ -86,8 +85,7 @@ namespace Play.Scene.Impl.Battle{
 		public LineInfo GetLineInfo(float vertical){
 			// Truncates toward zero, so a vertical of 3.7 reads piece 3; a vertical with no built
 			// piece throws KeyNotFoundException.
-			int key = (int)vertical;
-			return mLineInfos[key];
+			return mLineInfos[(int)vertical];
 		}
 		public LineInfo GetLineInfo(int vertical){
 			return mLineInfos[vertical];
@@ -115,21 +113,18 @@ namespace Play.Scene.Impl.Battle{
 			// Each pass builds the piece from vertical i to i+1, so LineTo(10) from 0 adds keys 0
 			// to 9 and leaves ToVertical at 10.
 			for(i = mToVertical; i < vertical; i ++){
-				int key = (i+1);
 				Vector2 p0 = mStartPoint;
 				// The control point continues the previous end direction, so neighbouring pieces
 				// join without a kink.
 				Vector2 p1 = mStartPoint + GetForward(mForward);
-				Vector2 p2 = new Vector2(UnityEngine.Random.Range(mLeft,mRight),key);
+				Vector2 p2 = new Vector2(UnityEngine.Random.Range(mLeft,mRight),i+1);
 				LineInfo line = CreateLine(color);
 				List<Vector2> points = line.Points;
-				int vertexCount = mVertexCount;
-				// Takes vertexCount+1 samples so both ends are included; with vertexCount 10, t
+				// Takes mVertexCount+1 samples so both ends are included; with mVertexCount 10, t
 				// steps by 0.1 from 0 to 1.
-				for(int j = 0; j <= vertexCount; j ++){
-					float t = 1.0f/vertexCount*j;
-					Vector2 p = CalculateBezierPoint(p0,p1,p2,t);
-					points.Add(p);
+				for(int j = 0; j <= mVertexCount; j ++){
+					float t = 1.0f/mVertexCount*j;
+					points.Add(CalculateBezierPoint(p0,p1,p2,t));
 				}
 				line.View.SetPoints(points);
 				mLineInfos.Add(i,line);
@@ -160,14 +155,12 @@ namespace Play.Scene.Impl.Battle{
 			float mt2 = mt*mt;
 			float mt3 = mt2*mt;
 			float t3 = t2*t;
-			Vector2 point = mt3*p0 + 3.0f * mt2 * t * p1 + 3.0f*mt*t2*p2 + t3*p3;
-			return point;
+			return mt3*p0 + 3.0f * mt2 * t * p1 + 3.0f*mt*t2*p2 + t3*p3;
 		}
 		private Vector2 CalculateBezierPoint(Vector2 p0, Vector2 p1, Vector2 p2, float t) {
 			Vector2 p01 = Vector2.Lerp(p0,p1,t);
 			Vector2 p12 = Vector2.Lerp(p1,p2,t);
-			Vector2 p = Vector2.Lerp(p01,p12,t);
-			return p;
+			return Vector2.Lerp(p01,p12,t);
 		}
 		/// <summary>
 		/// Returns every piece's view and point list to their pools; the line cannot be used

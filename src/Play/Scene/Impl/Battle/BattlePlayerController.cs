@@ -206,8 +206,7 @@ namespace Play.Scene.Impl.Battle {
 		private void UpdateScore() {
 			// Score is the truncated height reached; the model dispatches score_update only when
 			// it changes.
-			int score = (int)mPlayer.ResTransform.position.y;
-			model.Score = score;
+			model.Score = (int)mPlayer.ResTransform.position.y;
 		}
 		
 		/// <summary>

@@ -26,8 +26,7 @@ namespace Play.Scene.Impl.Battle{
 				if(vertical < p1.y){
 					//找到满足条件的点
 					float scale = (vertical-p0.y)/(p1.y-p0.y);
-					Vector2 p = Vector2.Lerp(p0,p1,scale);
-					return p;
+					return Vector2.Lerp(p0,p1,scale);
 				}
 			}
 			// A vertical at or beyond the last point clamps to the end point.
